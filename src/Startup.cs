@@ -58,6 +58,7 @@ namespace Api
             services.AddScoped(typeof(IContextoPersonalizacao), typeof(ContextoPersonalizacao));
             services.AddScoped<IUnitOfWork, UnitOfWork>();
             services.AddScoped<Contexto, ContextoBanco>();
+            services.AddScoped<Aplicacao.ModuloGeral.AplicUc>();
 
             services.AddHttpContextAccessor();
             #endregion
@@ -89,6 +90,8 @@ namespace Api
         {
             // Habilita service container para ser aceito no BaseController
             ServiceActivator.Configure(app.ApplicationServices);
+            using (var scope = app.ApplicationServices.CreateScope())
+                scope.ServiceProvider.GetRequiredService<Contexto>().Database.EnsureCreated();
 
             if (env.IsDevelopment())
             {

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+using Dominio.ModuloGeral;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Npgsql;
+using Repositorio;
+using Seldavio.NetCore.Repositorio.Base.Contextos;
+using Xunit;
+
+namespace Tests
+{
+    // A API inteira sobre um banco de testes que a própria API cria ao iniciar; o token vem de stubs/token.sh.
+    public class ApiFabrica : WebApplicationFactory<Api.Program>
+    {
+        const string Conexao = "Host=localhost;Database=backend_testes;Username=backend;Password=backend";
+        public HttpClient Cliente { get; }
+
+        public ApiFabrica()
+        {
+            using (var conexao = new NpgsqlConnection(Conexao.Replace("backend_testes", "postgres")))
+            {
+                conexao.Open();
+                new NpgsqlCommand("DROP DATABASE IF EXISTS backend_testes WITH (FORCE)", conexao).ExecuteNonQuery();
+            }
+            Cliente = CreateClient();
+            Cliente.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token());
+            Gravar(new ParamCrm { UrlPoliticaPrivacidade = "http://politica", UrlEntendaSuaConta = "http://conta", MsgFaltaDeEnergia = "Sem energia", ExibirMsgFaltaDeEnergia = true,
+                    MsgRemocaoPostesAv = "Postes", UrlFacebook = "http://facebook", UrlFlexpag = "http://flexpag", ChavePix = "pix@distribuidora", DiasAutoLeitura = 5 },
+                new UseEmpresas { Nome = "Distribuidora", Cidade = "Cidade", CodigoFebraban = "0123" },
+                new UseSistemas { Codigo = 530, UrlApi = "http://api", UrlIntegracaoDocs = Path.Combine(Path.GetTempPath(), "docs_testes"), HashIntegracaoDocs = "hash", AutenticacaoExternaAgencia = "agencia", TokenExterno = "externo" },
+                new TarifasIlpParam { CodigoRegiao = 1, Mensagem = "Iluminação pública", GerarServico = true, Valor = 10m });
+        }
+
+        protected override void ConfigureWebHost(IWebHostBuilder builder) =>
+            builder.ConfigureAppConfiguration(c => c.AddInMemoryCollection(new Dictionary<string, string> { ["ConnectionStrings:BANCOE2"] = Conexao }));
+
+        public static string Token()
+        {
+            var pasta = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(pasta, "stubs/token.sh"))) pasta = Path.GetDirectoryName(pasta);
+            var processo = Process.Start(new ProcessStartInfo("bash", Path.Combine(pasta, "stubs/token.sh")) { RedirectStandardOutput = true });
+            return processo.StandardOutput.ReadToEnd().Trim();
+        }
+
+        public void Gravar(params object[] entidades)
+        {
+            using var escopo = Services.CreateScope();
+            var contexto = escopo.ServiceProvider.GetRequiredService<Contexto>();
+            contexto.AddRange(entidades);
+            contexto.SaveChanges();
+        }
+
+        public T Ler<T>(Func<ContextoBanco, T> consulta)
+        {
+            using var escopo = Services.CreateScope();
+            return consulta((ContextoBanco)escopo.ServiceProvider.GetRequiredService<Contexto>());
+        }
+
+        public async Task<JToken> Get(string url) => JToken.Parse(await (await Cliente.GetAsync(url)).Content.ReadAsStringAsync());
+
+        public async Task<JToken> Post(string url, object corpo) =>
+            JToken.Parse(await (await Cliente.PostAsync(url, new StringContent(JsonConvert.SerializeObject(corpo), Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
+    }
+
+    [CollectionDefinition("Api")]
+    public class ApiColecao : ICollectionFixture<ApiFabrica> { }
+}
