@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using Dominio.Enums;
 using Dominio.Infra;
 
@@ -21,6 +22,7 @@ namespace Dominio.Usuarios
 {
     public class Usuario : View.UsuarioView
     {
+        [IgnoreDataMember]
         public string Senha { get; set; }
     }
 
