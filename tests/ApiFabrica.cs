@@ -39,7 +39,8 @@ namespace Tests
                     MsgRemocaoPostesAv = "Postes", UrlFacebook = "http://facebook", UrlFlexpag = "http://flexpag", ChavePix = "pix@distribuidora", DiasAutoLeitura = 5 },
                 new UseEmpresas { Nome = "Distribuidora", Cidade = "Cidade", CodigoFebraban = "0123" },
                 new UseSistemas { Codigo = 530, UrlApi = "http://api", UrlIntegracaoDocs = Path.Combine(Path.GetTempPath(), "docs_testes"), HashIntegracaoDocs = "hash", AutenticacaoExternaAgencia = "agencia", TokenExterno = "externo" },
-                new TarifasIlpParam { CodigoRegiao = 1, Mensagem = "Iluminação pública", GerarServico = true, Valor = 10m });
+                new TarifasIlpParam { CodigoRegiao = 1, Mensagem = "Iluminação pública", GerarServico = true, Valor = 10m },
+                new BandeiraTarifaria { MesReferencia = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1), Bandeira = Dominio.Enums.TipoBandeira.Amarela, ValorAdicional = 0.02m });
         }
 
         protected override void ConfigureWebHost(IWebHostBuilder builder) =>

@@ -1,6 +1,9 @@
+using System;
 using System.IO;
+using System.Linq;
 using Dominio.ModuloGeral;
 using Microsoft.AspNetCore.Http;
+using Microsoft.EntityFrameworkCore;
 using Repositorio;
 using Seldavio.E2.IntegracaoDocs.Client;
 using Seldavio.NetCore.Repositorio.Base.Contextos;
@@ -11,6 +14,27 @@ namespace Aplicacao.Infra
     {
         protected readonly ContextoBanco Db;
         protected AplicBase(Contexto contexto) => Db = (ContextoBanco)contexto;
+
+        protected void Salvar(object entidade = null)
+        {
+            if (entidade != null) Db.Add(entidade);
+            Db.SaveChanges();
+        }
+
+        // Grava um registro novo com os valores de mesmo nome do DTO.
+        protected T Inserir<T>(object dto) where T : class, new()
+        {
+            var entidade = new T();
+            Db.Add(entidade).CurrentValues.SetValues(dto);
+            Db.SaveChanges();
+            return entidade;
+        }
+
+        // Liga o registro de autoatendimento ao atendimento do CRM.
+        protected void Vincular<T>(AtualizarAtendimentoDTO dto) where T : class => Db.Set<T>().Where(e => EF.Property<int>(e, "Codigo") == dto.Codigo)
+            .ExecuteUpdate(s => s.SetProperty(e => EF.Property<int?>(e, "CodigoAtendimento"), dto.CodigoAtendimento));
+
+        protected static string Protocolo(DateTime data, int codigo) => data.ToString("yyyyMMdd") + codigo.ToString("D6");
     }
 
     public class AplicTeste { }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Aplicacao.Infra;
+using Dominio.Enums;
 using Dominio.ModuloGeral;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Seldavio.NetCore.Repositorio.Base.Contextos;
 
@@ -59,34 +62,134 @@ namespace Aplicacao.ModuloGeral
 
         public string RecuperarConnectionString() => _configuration.GetConnectionString("BANCOE2");
 
-        // Os demais membros são escritos pelas issues de faturas, atendimentos e app do consumidor.
-        public object EmissaoDocumentos(EmissaoDocumentosDTO dto) => throw new NotImplementedException();
-        public int RecuperarUltimoAnoAdimplencia() => throw new NotImplementedException();
-        public void ValidaImpressaoDeclaracaoQuitacaoDebitos(ValidaImpressaoDeclaracaoQuitacaoDebitosDTO dto) => throw new NotImplementedException();
-        public object RecuperarDadosInfoConsumoHistorico(long codigoUc) => throw new NotImplementedException();
-        public int InsereSolicitacaoCrmSolicitacoes(InsereSolicitacaoCrmSolicitacoesDTO dto) => throw new NotImplementedException();
-        public void AtualizarAtendimentoCrmSolicitacoes(AtualizarAtendimentoCrmSolicitacoesDTO dto) => throw new NotImplementedException();
-        public void AtualizaTipoAtendWeb(AtualizaTipoAtendWebDTO dto) => throw new NotImplementedException();
-        public Fatura RecuperaDetalhesFatura(int codigoFatura) => throw new NotImplementedException();
-        public List<DesligamentoProgramado> RecuperarDesligamentosProgramados(RecuperarDesligamentosProgramadosDTO dto) => throw new NotImplementedException();
-        public List<AvUc> RecuperarAvUc(List<long> listaCodigoUc) => throw new NotImplementedException();
-        public AvUc SalvarAvUc(AvUcDTO dto) => throw new NotImplementedException();
-        public Fatura RecuperarUltimaFaturaPagaUc(long codigoUc, int codigoConsumidor) => throw new NotImplementedException();
-        public List<Fatura> RecuperarFaturasPorAno(long codigoUc, int codigoConsumidor, int? ano) => throw new NotImplementedException();
-        public List<int> RecuperarAnosComFatura(long codigoUc) => throw new NotImplementedException();
-        public List<int> RecuperarAnosComImposto(long codigoUc) => throw new NotImplementedException();
-        public void InserirDocsServicos(InserirDocsDTO dto) => throw new NotImplementedException();
-        public object GerarCodigoDeBarra(int codigoSequencial) => throw new NotImplementedException();
-        public Fatura RecuperarOutraFatura(int codigoSequencial) => throw new NotImplementedException();
-        public void AtualizarAtendimentoDeclaracaoQuitacaoDebitos(AtualizarAtendimentoQuitacaoDebitosDTO dto) => throw new NotImplementedException();
-        public bool VerificarRestricao2ViaFatura(long codigoUc, int codigoConsumidor, int codigoFatura) => throw new NotImplementedException();
-        public void AtualizarAtendimentoCrm2Via(AtualizarAtendimentoCrm2ViaDTO dto) => throw new NotImplementedException();
-        public void AtualizarAtendimentoTarifasFaturaFaturamentoCobranca(AtualizarAtendimentoTarifasFaturaFaturamentoCobrancaDTO dto) => throw new NotImplementedException();
-        public object BuscaAvisosComFaturasAbertas(int codigoConsumidor) => throw new NotImplementedException();
-        public List<DesligamentoProgramado> RecuperarDesligamentosProgramadosPorEndereco(DesligamentosProgramadosPorEnderecoDTO dto) => throw new NotImplementedException();
-        public List<Atendimento> BuscaAtendimentosComAnexos(string inscricaoConsumidor) => throw new NotImplementedException();
-        public void AtualizarAtendimentoAlteracaoCadastral(AtualizarAtendimentoAlteracaoCadastralDTO dto) => throw new NotImplementedException();
-        public List<Atendimento> VAtendimentoUc(string codigos) => throw new NotImplementedException();
-        public object BuscarDadosUcFaleConosco(long codigoUc) => throw new NotImplementedException();
+        public List<Fatura> RecuperarFaturasPorAno(long codigoUc, int codigoConsumidor, int? ano)
+        {
+            var faturas = Db.Fatura.Where(f => f.CodigoUc == codigoUc && f.CodigoConsumidor == codigoConsumidor);
+            ano ??= faturas.Max(f => (int?)f.MesReferencia.Year);
+            return faturas.Where(f => f.MesReferencia.Year == ano).OrderBy(f => f.MesReferencia).ToList();
+        }
+
+        public List<int> RecuperarAnosComFatura(long codigoUc) =>
+            Db.Fatura.Where(f => f.CodigoUc == codigoUc).Select(f => f.MesReferencia.Year).Distinct().OrderByDescending(a => a).ToList();
+
+        public List<int> RecuperarAnosComImposto(long codigoUc) =>
+            Db.Fatura.Where(f => f.CodigoUc == codigoUc && f.ValorImpostos > 0).Select(f => f.MesReferencia.Year).Distinct().OrderByDescending(a => a).ToList();
+
+        public Fatura RecuperaDetalhesFatura(int codigoFatura) => Db.Fatura.Include(f => f.Itens).First(f => f.Codigo == codigoFatura);
+
+        public Fatura RecuperarUltimaFaturaPagaUc(long codigoUc, int codigoConsumidor) => Db.Fatura
+            .Where(f => f.CodigoUc == codigoUc && f.CodigoConsumidor == codigoConsumidor && f.DataPagamento != null).OrderByDescending(f => f.MesReferencia).FirstOrDefault();
+
+        public Fatura RecuperarOutraFatura(int codigoSequencial) => Db.Fatura.First(f => f.Codigo == codigoSequencial);
+
+        public bool VerificarRestricao2ViaFatura(long codigoUc, int codigoConsumidor, int codigoFatura) =>
+            !Db.Fatura.Any(f => f.Codigo == codigoFatura && f.CodigoUc == codigoUc && f.CodigoConsumidor == codigoConsumidor && f.DataPagamento == null);
+
+        public object BuscaAvisosComFaturasAbertas(int codigoConsumidor) => Db.Fatura
+            .Where(f => f.CodigoConsumidor == codigoConsumidor && f.DataPagamento == null && f.DataVencimento < DateTime.Today)
+            .GroupBy(f => f.CodigoUc).Select(g => new { CodigoUc = g.Key, Quantidade = g.Count(), Valor = g.Sum(f => f.Valor) }).ToList();
+
+        private static int Modulo10(string numero)
+        {
+            int soma = 0, peso = 2;
+            for (var i = numero.Length - 1; i >= 0; i--, peso = 3 - peso)
+            {
+                var produto = (numero[i] - '0') * peso;
+                soma += produto / 10 + produto % 10;
+            }
+            return (10 - soma % 10) % 10;
+        }
+
+        // Arrecadação FEBRABAN: produto 8, segmento 3, valor efetivo 6, dígito geral, valor, empresa, data de vencimento e fatura.
+        public object GerarCodigoDeBarra(int codigoSequencial)
+        {
+            var fatura = Db.Fatura.First(f => f.Codigo == codigoSequencial);
+            var resto = (fatura.Valor * 100).ToString("00000000000") + Db.UseEmpresas.First().CodigoFebraban.PadLeft(4, '0') + fatura.DataVencimento.ToString("yyyyMMdd") + fatura.Codigo.ToString("D17");
+            var codigo = "836" + Modulo10("836" + resto) + resto;
+            return new { CodigoBarras = codigo, LinhaDigitavel = string.Concat(Enumerable.Range(0, 4).Select(i => codigo.Substring(i * 11, 11) + Modulo10(codigo.Substring(i * 11, 11)))) };
+        }
+
+        public int RecuperarUltimoAnoAdimplencia() => DateTime.Today.Year - 1;
+
+        public void ValidaImpressaoDeclaracaoQuitacaoDebitos(ValidaImpressaoDeclaracaoQuitacaoDebitosDTO dto)
+        {
+            if (Db.Fatura.Any(f => f.CodigoUc == dto.CodigoUc && f.CodigoConsumidor == dto.CodigoConsumidor && f.MesReferencia.Year == dto.Ano && f.DataPagamento == null))
+                throw new Exception($"Há faturas em aberto em {dto.Ano}: a declaração de quitação de débitos não pode ser emitida.");
+        }
+
+        public object EmissaoDocumentos(EmissaoDocumentosDTO dto)
+        {
+            ValidaImpressaoDeclaracaoQuitacaoDebitos(dto);
+            return new
+            {
+                Inserir<CrmDeclaracaoQuitacao>(dto).Codigo,
+                Consumidor = Db.Consumidor.Find(dto.CodigoConsumidor),
+                Uc = Db.Uc.Find(dto.CodigoUc),
+                Faturas = RecuperarFaturasPorAno(dto.CodigoUc, dto.CodigoConsumidor, dto.Ano)
+            };
+        }
+
+        public void AtualizarAtendimentoDeclaracaoQuitacaoDebitos(AtualizarAtendimentoQuitacaoDebitosDTO dto) => Vincular<CrmDeclaracaoQuitacao>(dto);
+
+        public void AtualizarAtendimentoTarifasFaturaFaturamentoCobranca(AtualizarAtendimentoTarifasFaturaFaturamentoCobrancaDTO dto) => Vincular<SimulacaoFaturamentoTmp>(dto);
+
+        public void AtualizarAtendimentoCrmSolicitacoes(AtualizarAtendimentoCrmSolicitacoesDTO dto) => Vincular<CrmSolicitacoes>(dto);
+
+        public void AtualizarAtendimentoCrm2Via(AtualizarAtendimentoCrm2ViaDTO dto) => Vincular<Crm2Via>(dto);
+
+        public int InsereSolicitacaoCrmSolicitacoes(InsereSolicitacaoCrmSolicitacoesDTO dto) => Inserir<CrmSolicitacoes>(dto).Codigo;
+
+        public void AtualizaTipoAtendWeb(AtualizaTipoAtendWebDTO dto) =>
+            Db.Atendimento.Where(a => a.Codigo == dto.CodigoAtendimento).ExecuteUpdate(s => s.SetProperty(a => a.TipoAtendWeb, dto.TipoAtendWeb));
+
+        public void AtualizarAtendimentoAlteracaoCadastral(AtualizarAtendimentoAlteracaoCadastralDTO dto)
+        {
+            var consumidor = Db.Consumidor.Find(dto.CodigoConsumidor);
+            consumidor.Email = dto.Email;
+            consumidor.Telefone = dto.Telefone;
+            var atendimento = Db.Atendimento.Find(dto.CodigoAtendimento);
+            atendimento.Situacao = SituacaoAtendimento.Concluido;
+            atendimento.DataConclusao = DateTime.Now;
+            Salvar();
+        }
+
+        public void InserirDocsServicos(InserirDocsDTO dto) => Inserir<AtendimentoDocs>(dto);
+
+        public List<Atendimento> BuscaAtendimentosComAnexos(string inscricaoConsumidor) => Db.Atendimento.Where(a =>
+            Db.Consumidor.Any(c => c.Codigo == a.CodigoConsumidor && c.Inscricao == inscricaoConsumidor) && Db.AtendimentoDocs.Any(d => d.CodigoAtendimento == a.Codigo)).ToList();
+
+        public List<Atendimento> VAtendimentoUc(string codigos)
+        {
+            var ucs = codigos.Split(',').Select(long.Parse).ToList();
+            return Db.Atendimento.Where(a => ucs.Contains(a.CodigoUc)).ToList();
+        }
+
+        public List<AvUc> RecuperarAvUc(List<long> listaCodigoUc) => Db.AvUc.Where(a => listaCodigoUc.Contains(a.CodigoUc)).ToList();
+
+        public AvUc SalvarAvUc(AvUcDTO dto)
+        {
+            var avUc = Db.AvUc.Find(dto.CodigoUc) ?? Db.Add(new AvUc { CodigoUc = dto.CodigoUc }).Entity;
+            Db.Entry(avUc).CurrentValues.SetValues(dto);
+            Salvar();
+            return avUc;
+        }
+
+        public object RecuperarDadosInfoConsumoHistorico(long codigoUc)
+        {
+            var consumos = Db.Fatura.Where(f => f.CodigoUc == codigoUc).OrderByDescending(f => f.MesReferencia).Take(12).Select(f => f.ConsumoKwh).ToList();
+            return new { Media = consumos.Average(), Ultimo = consumos.First(), Maior = consumos.Max(), Menor = consumos.Min() };
+        }
+
+        public List<DesligamentoProgramado> RecuperarDesligamentosProgramados(RecuperarDesligamentosProgramadosDTO dto)
+        {
+            var uc = Db.Uc.Find(dto.CodigoUc);
+            return RecuperarDesligamentosProgramadosPorEndereco(new DesligamentosProgramadosPorEnderecoDTO { Municipio = uc.Municipio, Bairro = uc.Bairro });
+        }
+
+        public List<DesligamentoProgramado> RecuperarDesligamentosProgramadosPorEndereco(DesligamentosProgramadosPorEnderecoDTO dto) =>
+            Db.DesligamentoProgramado.Where(d => d.Municipio == dto.Municipio && d.Bairro == dto.Bairro && d.DataFim > DateTime.Now).OrderBy(d => d.DataInicio).ToList();
+
+        public object BuscarDadosUcFaleConosco(long codigoUc) =>
+            Db.Uc.Where(u => u.Codigo == codigoUc).Join(Db.Consumidor, u => u.CodigoConsumidor, c => c.Codigo, (u, c) => new { Uc = u, Consumidor = c }).First();
     }
 }

@@ -41,12 +41,6 @@ namespace Aplicacao.Usuarios
             Db.UsuarioToken.FirstOrDefault(t => (email == null || t.Email == email) && t.Tipo == tipo && t.Token == token && t.DataExpiracao > DateTime.Now)
             ?? throw new Exception("Código inválido ou expirado.");
 
-        private void Salvar(object entidade = null)
-        {
-            if (entidade != null) Db.Add(entidade);
-            Db.SaveChanges();
-        }
-
         public List<UsuarioView> RecuperarLista() => new List<UsuarioView>(Db.Usuario);
 
         public Guid Inserir(InserirUsuarioDTO dto)

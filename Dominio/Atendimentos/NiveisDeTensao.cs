@@ -8,7 +8,7 @@ namespace Dominio.Atendimentos.NiveisDeTensao
         public long CodigoUc { get; set; }
         public int CodigoConsumidor { get; set; }
         public string Descricao { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
     }
 
     public class InserirCrmNivelDeTensaoDTO

@@ -14,7 +14,7 @@ namespace Dominio.ChatBot
     {
         public int Codigo { get; set; }
         public string Protocolo { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
         public int? CodigoAtendimento { get; set; }
     }
 

@@ -74,7 +74,7 @@ namespace Dominio.ModuloGeral
         public int CodigoAtendimento { get; set; }
         public string NomeArquivo { get; set; }
         public byte[] Arquivo { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
     }
 
     public class CrmSolicitacoes
@@ -84,7 +84,7 @@ namespace Dominio.ModuloGeral
         public int CodigoConsumidor { get; set; }
         public string Tipo { get; set; }
         public string Descricao { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
         public int? CodigoAtendimento { get; set; }
     }
 
@@ -93,7 +93,7 @@ namespace Dominio.ModuloGeral
         public int Codigo { get; set; }
         public long CodigoUc { get; set; }
         public int CodigoFatura { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
         public int? CodigoAtendimento { get; set; }
     }
 
@@ -103,7 +103,7 @@ namespace Dominio.ModuloGeral
         public long CodigoUc { get; set; }
         public int CodigoConsumidor { get; set; }
         public int Ano { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
         public int? CodigoAtendimento { get; set; }
     }
 
@@ -113,7 +113,7 @@ namespace Dominio.ModuloGeral
         public long CodigoUc { get; set; }
         public int? CodigoFatura { get; set; }
         public string Documento { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
     }
 
     public class SolicitacaoFornecimento
@@ -126,7 +126,7 @@ namespace Dominio.ModuloGeral
         public string Endereco { get; set; }
         public string Bairro { get; set; }
         public string Municipio { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
     }
 
     public class CrmUcAdd
@@ -135,7 +135,7 @@ namespace Dominio.ModuloGeral
         public long CodigoUc { get; set; }
         public string Inscricao { get; set; }
         public string Email { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
     }
 
     public class CrmUcAddDocs
@@ -262,7 +262,7 @@ namespace Dominio.ModuloGeral
         public decimal ValorImpostos { get; set; }
         public decimal ValorIluminacaoPublica { get; set; }
         public decimal ValorTotal { get; set; }
-        public DateTime Data { get; set; }
+        public DateTime Data { get; set; } = DateTime.Now;
         public int? CodigoAtendimento { get; set; }
     }
 
