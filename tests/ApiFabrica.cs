@@ -1,26 +1,19 @@
-using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
-using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Text;
-using System.Threading.Tasks;
 using Dominio.ModuloGeral;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Newtonsoft.Json;
+using System.Net.Http.Json;
 using Newtonsoft.Json.Linq;
 using Npgsql;
 using Repositorio;
 using Seldavio.NetCore.Repositorio.Base.Contextos;
-using Xunit;
 
 namespace Tests
 {
-    // A API inteira sobre um banco de testes que a própria API cria ao iniciar; o token vem de stubs/token.sh.
+    // A API sobre um banco de testes que ela mesma cria; o token vem de stubs/token.sh.
     public class ApiFabrica : WebApplicationFactory<Api.Program>
     {
         const string Conexao = "Host=localhost;Database=backend_testes;Username=backend;Password=backend";
@@ -68,10 +61,14 @@ namespace Tests
             return consulta((ContextoBanco)escopo.ServiceProvider.GetRequiredService<Contexto>());
         }
 
+        public async Task<JToken> Dados(string url) => (await Get(url))["Data"];
+
+        public async Task<bool> Ok(string url, object corpo) => (bool)(await Post(url, corpo))["Sucesso"];
+
         public async Task<JToken> Get(string url) => JToken.Parse(await (await Cliente.GetAsync(url)).Content.ReadAsStringAsync());
 
         public async Task<JToken> Post(string url, object corpo) =>
-            JToken.Parse(await (await Cliente.PostAsync(url, new StringContent(JsonConvert.SerializeObject(corpo), Encoding.UTF8, "application/json"))).Content.ReadAsStringAsync());
+            JToken.Parse(await (await Cliente.PostAsJsonAsync(url, corpo)).Content.ReadAsStringAsync());
     }
 
     [CollectionDefinition("Api")]

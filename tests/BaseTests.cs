@@ -1,8 +1,4 @@
-using System.Linq;
 using System.Net;
-using System.Net.Http;
-using System.Threading.Tasks;
-using Xunit;
 
 namespace Tests
 {
@@ -15,7 +11,7 @@ namespace Tests
         [Fact]
         public async Task Inicia_sobre_banco_vazio_e_responde_versao_e_metricas()
         {
-            Assert.Equal("Versão Sistema: 1.0.0/1", (await _api.Get("api/VersaoSistema/RecuperarVersaoSistema"))["Data"]);
+            Assert.Equal("Versão Sistema: 1.0.0/1", (await _api.Dados("api/VersaoSistema/RecuperarVersaoSistema")));
             Assert.Contains("http_request_duration_seconds", await _api.Cliente.GetStringAsync("/metrics"));
         }
 
@@ -40,20 +36,14 @@ namespace Tests
         [Fact]
         public async Task Configuracoes_lidas_das_tabelas()
         {
-            Assert.Equal("http://politica", (await _api.Get("api/ParamCrm/RecuperarUrlPoliticaPrivacidade"))["Data"]);
-            Assert.Equal("http://conta", (await _api.Get("api/ParamCrm/RecuperarUrlEntendaSuaConta"))["Data"]);
-            Assert.Equal("Sem energia", (await _api.Get("api/ParamCrm/RecuperarDadosMsgFaltaDeEnergia"))["Data"]["Mensagem"]);
-            Assert.False((bool)(await _api.Get("api/ParamCrm/RecuperarDadosMsgRemocaoPostesAv"))["Data"]["Exibir"]);
-            Assert.Equal("http://facebook", (await _api.Get("api/ParamCrm/RecuperarLinksRedeSocial"))["Data"]["UrlFacebook"]);
-            Assert.Equal("Distribuidora", (await _api.Get("api/ParamCrm/BuscaInformacoesEmpresa"))["Data"]["Nome"]);
-            Assert.Equal("Cidade", (await _api.Get("api/UseEmpresas"))["Data"]["Cidade"]);
-            Assert.Equal("Iluminação pública", (await _api.Get("api/TarifasIlpParam/RecuperarDadosMsgIluminacaoPublica?codigoRegiao=1"))["Data"]["Mensagem"]);
-            Assert.True((bool)(await _api.Get("api/TarifasIlpParam/RecuperarGerarServicoIluminacaoPublica?codigoRegiao=1"))["Data"]);
+            foreach (var (url, campo, esperado) in new[] { ("ParamCrm/RecuperarUrlPoliticaPrivacidade", "", "http://politica"), ("ParamCrm/RecuperarUrlEntendaSuaConta", "", "http://conta"),
+                ("ParamCrm/RecuperarDadosMsgFaltaDeEnergia", "Mensagem", "Sem energia"), ("ParamCrm/RecuperarDadosMsgRemocaoPostesAv", "Exibir", "False"),
+                ("ParamCrm/RecuperarLinksRedeSocial", "UrlFacebook", "http://facebook"), ("ParamCrm/BuscaInformacoesEmpresa", "Nome", "Distribuidora"), ("UseEmpresas", "Cidade", "Cidade"),
+                ("TarifasIlpParam/RecuperarDadosMsgIluminacaoPublica?codigoRegiao=1", "Mensagem", "Iluminação pública"), ("TarifasIlpParam/RecuperarGerarServicoIluminacaoPublica?codigoRegiao=1", "", "True"),
+                ("UseSistemas/RecuperarHashItegracaoDocs", "", "hash"), ("UseSistemas/RecuperarAutenticacaoExternaAgencia", "", "agencia"), ("UseSistemas/RecuperarTokenExterno", "", "externo"),
+                ("UseSistemas/RecuperarStringConexao", "", "Host=localhost;Database=backend_testes;Username=backend;Password=backend") })
+                Assert.Equal(esperado, (string)(await _api.Dados("api/" + url)).SelectToken(campo));
             Assert.False((bool)(await _api.Get("api/TarifasIlpParam/RecuperarGerarServicoIluminacaoPublica?codigoRegiao=9"))["Sucesso"]);
-            Assert.Equal("hash", (await _api.Get("api/UseSistemas/RecuperarHashItegracaoDocs"))["Data"]);
-            Assert.Equal("agencia", (await _api.Get("api/UseSistemas/RecuperarAutenticacaoExternaAgencia"))["Data"]);
-            Assert.Equal("externo", (await _api.Get("api/UseSistemas/RecuperarTokenExterno"))["Data"]);
-            Assert.Contains("backend_testes", (string)(await _api.Get("api/UseSistemas/RecuperarStringConexao"))["Data"]);
             var empresa = await _api.Post("api/UsuariosUltimaEmpresa/RecuperarUltimaEmpresaUsuario", null);
             Assert.Equal(1, (int)empresa["Data"]["CodigoEmpresaEdp"]);
         }
