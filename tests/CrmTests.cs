@@ -75,11 +75,12 @@ namespace Tests
         [Fact]
         public async Task Envio_de_documento_ao_servidor_de_documentos()
         {
-            var formulario = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 7, 8 }), "Arquivo", "rg.pdf" }, { new StringContent("9"), "Processos[0].Codigo" } };
+            var nome = Guid.NewGuid() + ".pdf";
+            var formulario = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 7, 8 }), "Arquivo", nome }, { new StringContent("9"), "Processos[0].Codigo" } };
             await _api.Cliente.PostAsync("api/Docs", formulario);
-            var pasta = _api.Ler(db => db.UseSistemas.Find(530).UrlIntegracaoDocs);
-            Assert.Equal(new byte[] { 7, 8 }, File.ReadAllBytes(Path.Combine(pasta, "rg.pdf")));
-            Assert.Contains("\"Codigo\":9", File.ReadAllText(Path.Combine(pasta, "rg.pdf.json")));
+            var arquivo = Directory.GetFiles(_api.Ler(db => db.UseSistemas.Find(530).UrlIntegracaoDocs), "*" + nome).Single();
+            Assert.Equal(new byte[] { 7, 8 }, File.ReadAllBytes(arquivo));
+            Assert.Contains("\"Codigo\":9", File.ReadAllText(arquivo + ".json"));
         }
     }
 }

@@ -1,5 +1,6 @@
 // Replaces the maker's document-server client (Seldavio.E2.IntegracaoDocs.Client): the server can't be had,
-// so the file is stored under the folder that the url names, its metadata beside it.
+// so each file is stored under a name of its own in the folder that the url names, its metadata beside it.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -34,7 +35,7 @@ namespace Seldavio.E2.IntegracaoDocs.Client
 
         public void Inserir(string token, InserirAnexoDTO dto)
         {
-            var arquivo = Path.Combine(Directory.CreateDirectory(_url).FullName, Path.GetFileName(dto.NomeArquivo));
+            var arquivo = Path.Combine(Directory.CreateDirectory(_url).FullName, Guid.NewGuid() + "_" + Path.GetFileName(dto.NomeArquivo));
             File.WriteAllBytes(arquivo, dto.Arquivo);
             File.WriteAllText(arquivo + ".json", JsonSerializer.Serialize(new { dto.Titulo, dto.Processos, dto.CodigoOrigem, dto.CodigoSistema, dto.Origem }));
         }
