@@ -1,6 +1,3 @@
-using Dominio.Enums;
-using Dominio.ModuloGeral;
-
 namespace Tests
 {
     [Collection("Api")]
@@ -49,6 +46,7 @@ namespace Tests
             Assert.Equal("Obra", (await _api.Dados("api/Uc/RecuperarDesligamentosProgramados?CodigoUc=6201")).Single()["Motivo"]);
             Assert.Equal("Obra", (await _api.Post("api/Uc/RecuperarDesligamentosProgramadosPorEndereco", new { Municipio = "Vila", Bairro = "Alto" }))["Data"].Single()["Motivo"]);
             Assert.Equal("Alto", (await _api.Dados("api/FaleConoscoMobile/BuscarDadosUcFaleConosco/6201"))["Uc"]["Bairro"]);
+            Assert.False((bool)(await _api.Get("api/FaleConoscoMobile/BuscarDadosUcFaleConosco/1"))["Sucesso"]);
         }
 
         [Fact]

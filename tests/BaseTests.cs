@@ -29,7 +29,7 @@ namespace Tests
         public async Task Endpoint_autorizado_exige_token()
         {
             using var anonimo = _api.CreateClient();
-            Assert.Equal(HttpStatusCode.Unauthorized, (await anonimo.GetAsync("api/UseEmpresas")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await anonimo.GetAsync("api/UseSistemas/RecuperarStringConexao")).StatusCode);
             Assert.Equal(HttpStatusCode.OK, (await _api.Cliente.GetAsync("api/UseEmpresas")).StatusCode);
         }
 

@@ -1,6 +1,3 @@
-using Dominio.Enums;
-using Dominio.ModuloGeral;
-
 namespace Tests
 {
     [Collection("Api")]

@@ -1,5 +1,3 @@
-using Dominio.Enums;
-using Dominio.ModuloGeral;
 using Dominio.Usuarios;
 
 namespace Tests

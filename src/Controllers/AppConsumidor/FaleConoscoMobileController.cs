@@ -4,6 +4,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Seldavio.NetCore.Api.Base;
+using Seldavio.NetCore.Infra.Base;
 
 namespace Api.Controllers.AppConsumidor
 {
@@ -31,7 +32,7 @@ namespace Api.Controllers.AppConsumidor
             }
             catch (Exception ex)
             {
-                return Content(ex.ToString());
+                return RetErro(ex.uTratar(), null);
             }
         }
     }

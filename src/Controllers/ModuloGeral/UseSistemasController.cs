@@ -1,6 +1,7 @@
 using System;
 using Aplicacao.ModuloGeral;
 using Dominio.ModuloGeral;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Seldavio.NetCore.Api.Base;
 using Microsoft.Extensions.Configuration;
@@ -48,6 +49,7 @@ namespace Api.Controllers.ModuloGeral
         }
 
         [HttpGet("RecuperarStringConexao")]
+        [Authorize]
         public IActionResult RecuperarStringConexao()
         {
             try
