@@ -278,7 +278,7 @@ namespace Api.Controllers.ModuloGeral
         }
 
         [HttpPost("AtualizarAtendimentoDeclaracaoQuitacaoDebitos")]
-        public IActionResult AtualizarAtendimentoCrm2Via([FromBody] AtualizarAtendimentoQuitacaoDebitosDTO dto)
+        public IActionResult AtualizarAtendimentoDeclaracaoQuitacaoDebitos([FromBody] AtualizarAtendimentoQuitacaoDebitosDTO dto)
         {
             try
             {
