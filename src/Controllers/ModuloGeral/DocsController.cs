@@ -35,13 +35,13 @@ namespace Api.Controllers.ModuloGeral
                 string tokenSeldavio = SeldavioUtil.RecuperarTokenSeldavio(_aplicUc.RecuperarAutenticacaoExternaAgencia(),
                                                                      _aplicUc.RecuperarUrlApiSeldavio(),
                                                                      _aplicUc.RecuperarConnectionString());
-                HelperSeldavioDocs atualizarDocs = new HelperSeldavioDocs(_repUseSistemas);
+                HelperSeldavioDocs helperDocs = new HelperSeldavioDocs(_repUseSistemas);
 
-                IntegracaoDocsClient _client = atualizarDocs.CriarIntegracaoDocs();
+                IntegracaoDocsClient client = helperDocs.CriarIntegracaoDocs();
 
                 InserirAnexoDTO inserirAnexoDTO = new InserirAnexoDTO
                 {
-                    Arquivo = atualizarDocs.ConvertIFormFileToByteArray(dto.Arquivo),
+                    Arquivo = helperDocs.ConvertIFormFileToByteArray(dto.Arquivo),
                     CodigoOrigem = 1,
                     CodigoSistema = 530,
                     NomeArquivo = dto.Arquivo.FileName,
@@ -50,7 +50,7 @@ namespace Api.Controllers.ModuloGeral
                     Titulo = dto.Titulo
                 };
 
-                _client.Inserir(tokenSeldavio, inserirAnexoDTO);
+                client.Inserir(tokenSeldavio, inserirAnexoDTO);
                 return RetSucesso();
             }
             catch (Exception e)
