@@ -38,7 +38,7 @@ namespace Api.Controllers.Enums
         {
             try
             {
-                var item = RecuperarBase().FirstOrDefault(x => x.Nome.ToString() == nome);
+                var item = RecuperarBase().FirstOrDefault(x => x.Nome == nome);
 
                 if (item == null)
                 {
